@@ -1,0 +1,91 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class catbut : MonoBehaviour {
+
+	private int tm;
+	// Use this for initialization
+	void Start () {
+		tm=0;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		tm--;
+		if (tm==0){
+			iTween.MoveTo(GameObject.Find("cata"), iTween.Hash("y", -1500f,"time",0f));
+		}
+	
+	}
+	public void OnClick(){
+		print("cli:"+gameObject.name);
+		// Button names carry a one-character prefix and a zero-based index, so the cat number is
+		// one higher than the index in the name.
+		int q=int.Parse(gameObject.name.Substring(1))+1;
+		print("cli:"+q);
+		cat c=GameObject.Find("Main Camera").GetComponent<cat>();
+		// A pending second pick with no first cat yet stores this one as the first and waits for
+		// the next click.
+		if (c.c2>0&&c.c1<=0){
+			c.c1=q;
+			iTween.MoveTo(GameObject.Find("b"+(q-1)), iTween.Hash("x", 1500f,"time",0f,"islocal",true));
+			Text t=GameObject.Find("foot/Text").GetComponent<UnityEngine.UI.Text> ();
+			t.text=c.jp?"1匹目 -> "+c.nam[q]+"\n2匹目のにゃんこを選択してね":"Choose another cat.";
+			return;
+		}
+		
+		int z=0;
+		// The loop only checks house 1, so z stays 0 unless that house is empty.
+		for (int i=1;i>=1;i--){
+			if (c.cb[i]==0) z=i;
+		}
+		if (z==0){
+			iTween.MoveTo(GameObject.Find("cata"), iTween.Hash("y", -1500f ,"time",0f));
+			Text t=GameObject.Find("contxt").GetComponentInChildren<UnityEngine.UI.Text> ();
+			t.text=c.jp?"現在小屋がいっぱいです。\n\nこうはいが終わってから試してね。":"Not enough crossbreed cat house!";
+			iTween.MoveTo(GameObject.Find("conf"), iTween.Hash("y", 200f, "time", 0.2f,"islocal",true));
+			return;
+		}
+		if (c.c2==0){
+			c.cb[z]=q;
+			c.tm[z]=3600;
+		}else{
+			// A pair is packed as first*100+second, so cats 3 and 7 store 307 and take
+			// 3600*(3+7)=36000 timer ticks.
+			c.cb[z]=c.c1*100+q;
+			c.c2=0;
+			// At tutorial step 8 the pair finishes after one tick.
+			if (c.cp==8) {
+				c.tm[z]=1;
+			}else{
+				c.tm[z]=3600*(c.c1+q);
+			}
+		}
+		
+		print("mission: "+c.c1+","+q);
+		iTween.MoveTo(GameObject.Find("cata"), iTween.Hash("y", -1500f ,"time",0f));
+		iTween.MoveTo(GameObject.Find("tut1"), iTween.Hash("y", -1500f, "time", 0.2f));
+		iTween.MoveTo(GameObject.Find("arr"), iTween.Hash("y", -1500f, "time",0.1f,"islocal",true));
+		c.mission();
+		c.save();
+		// Setting tm to 1 makes the next Update count it down to 0 and move the cat list off
+		// screen again.
+		tm=1;
+		c.upd();
+		c.se();
+		// This moves the chosen cats to height 0.4, the band that catp handles by running them
+		// forward.
+		GameObject cc=GameObject.Find(""+q);
+		cc.transform.position=new Vector3(cc.transform.position.x,0.4f,cc.transform.position.z);
+		cc.transform.LookAt(new Vector3(0f,0.4f,30f));
+		cc=GameObject.Find(""+c.c1);
+		cc.transform.position=new Vector3(cc.transform.position.x,0.4f,cc.transform.position.z);
+		cc.transform.LookAt(new Vector3(0f,0.4f,30f));
+		if (c.cp==8){
+			iTween.MoveTo(GameObject.Find("tut1"), iTween.Hash("y", -1500f, "time", 0.1f,"islocal",true));
+			iTween.MoveTo(GameObject.Find("tut2"), iTween.Hash("y", 0f, "time", 0.1f,"islocal",true));
+			iTween.MoveTo(GameObject.Find("arr2"), iTween.Hash("x", -300f,"y", 200f, "time", 0f,"islocal",true));
+			iTween.MoveBy(GameObject.Find("arr2"), iTween.Hash("y", 10f, "time",0.2f,"islocal",true,"loopType","pingPong"));
+		}
+	}
+}
