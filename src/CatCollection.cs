@@ -35,6 +35,7 @@ public class CatCollection : MonoBehaviour
     public int CollectedCount;
     public int UnixTimeSeconds;
     public int VineCount;
+    public int cp;
     public int FirstSelected, SecondSelected, add, FinishedCount, TotalCount, LastFoundNumber;
     public bool IsJapanese;
     public AudioSource SoundTap, MeowSound1, MeowSound2, MeowSound3, SoundCollection;

@@ -23,62 +23,62 @@ public class catbut : MonoBehaviour {
 		// one higher than the index in the name.
 		int q=int.Parse(gameObject.name.Substring(1))+1;
 		print("cli:"+q);
-		cat c=GameObject.Find("Main Camera").GetComponent<cat>();
+		CatCollection c=GameObject.Find("Main Camera").GetComponent<CatCollection>();
 		// A pending second pick with no first cat yet stores this one as the first and waits for
 		// the next click.
-		if (c.c2>0&&c.c1<=0){
-			c.c1=q;
+		if (c.SecondSelected>0&&c.FirstSelected<=0){
+			c.FirstSelected=q;
 			iTween.MoveTo(GameObject.Find("b"+(q-1)), iTween.Hash("x", 1500f,"time",0f,"islocal",true));
 			Text t=GameObject.Find("foot/Text").GetComponent<UnityEngine.UI.Text> ();
-			t.text=c.jp?"1匹目 -> "+c.nam[q]+"\n2匹目のにゃんこを選択してね":"Choose another cat.";
+			t.text=c.IsJapanese?"1匹目 -> "+c.JapaneseNames[q]+"\n2匹目のにゃんこを選択してね":"Choose another cat.";
 			return;
 		}
 		
 		int z=0;
 		// The loop only checks house 1, so z stays 0 unless that house is empty.
 		for (int i=1;i>=1;i--){
-			if (c.cb[i]==0) z=i;
+			if (c.CrossbreedPairs[i]==0) z=i;
 		}
 		if (z==0){
 			iTween.MoveTo(GameObject.Find("cata"), iTween.Hash("y", -1500f ,"time",0f));
 			Text t=GameObject.Find("contxt").GetComponentInChildren<UnityEngine.UI.Text> ();
-			t.text=c.jp?"現在小屋がいっぱいです。\n\nこうはいが終わってから試してね。":"Not enough crossbreed cat house!";
+			t.text=c.IsJapanese?"現在小屋がいっぱいです。\n\nこうはいが終わってから試してね。":"Not enough crossbreed cat house!";
 			iTween.MoveTo(GameObject.Find("conf"), iTween.Hash("y", 200f, "time", 0.2f,"islocal",true));
 			return;
 		}
-		if (c.c2==0){
-			c.cb[z]=q;
-			c.tm[z]=3600;
+		if (c.SecondSelected==0){
+			c.CrossbreedPairs[z]=q;
+			c.MissionTimers[z]=3600;
 		}else{
 			// A pair is packed as first*100+second, so cats 3 and 7 store 307 and take
 			// 3600*(3+7)=36000 timer ticks.
-			c.cb[z]=c.c1*100+q;
-			c.c2=0;
+			c.CrossbreedPairs[z]=c.FirstSelected*100+q;
+			c.SecondSelected=0;
 			// At tutorial step 8 the pair finishes after one tick.
 			if (c.cp==8) {
-				c.tm[z]=1;
+				c.MissionTimers[z]=1;
 			}else{
-				c.tm[z]=3600*(c.c1+q);
+				c.MissionTimers[z]=3600*(c.FirstSelected+q);
 			}
 		}
 		
-		print("mission: "+c.c1+","+q);
+		print("mission: "+c.FirstSelected+","+q);
 		iTween.MoveTo(GameObject.Find("cata"), iTween.Hash("y", -1500f ,"time",0f));
 		iTween.MoveTo(GameObject.Find("tut1"), iTween.Hash("y", -1500f, "time", 0.2f));
 		iTween.MoveTo(GameObject.Find("arr"), iTween.Hash("y", -1500f, "time",0.1f,"islocal",true));
 		c.mission();
-		c.save();
+		c.SaveProgress();
 		// Setting tm to 1 makes the next Update count it down to 0 and move the cat list off
 		// screen again.
 		tm=1;
-		c.upd();
-		c.se();
+		c.RefreshTimerTexts();
+		c.PlayTapSound();
 		// This moves the chosen cats to height 0.4, the band that catp handles by running them
 		// forward.
 		GameObject cc=GameObject.Find(""+q);
 		cc.transform.position=new Vector3(cc.transform.position.x,0.4f,cc.transform.position.z);
 		cc.transform.LookAt(new Vector3(0f,0.4f,30f));
-		cc=GameObject.Find(""+c.c1);
+		cc=GameObject.Find(""+c.FirstSelected);
 		cc.transform.position=new Vector3(cc.transform.position.x,0.4f,cc.transform.position.z);
 		cc.transform.LookAt(new Vector3(0f,0.4f,30f));
 		if (c.cp==8){

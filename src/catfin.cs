@@ -16,14 +16,14 @@ public class catfin : MonoBehaviour {
 		// Button names carry a three-character prefix before the house index.
 		int q=int.Parse(gameObject.name.Substring(3));
 		print("fin:"+q);
-		cat c=GameObject.Find("Main Camera").GetComponent<cat>();
-		if (c.cb[q]>0){
-			int wc=c.cb[q];
+		CatCollection c=GameObject.Find("Main Camera").GetComponent<CatCollection>();
+		if (c.CrossbreedPairs[q]>0){
+			int wc=c.CrossbreedPairs[q];
 			// For a pair the base result is the average of the two cat numbers, rounded down, so
 			// 307 gives (7+3)/2=5.
 			if (wc>100) wc=(wc%100+wc/100)/2;
 			if (wc>18) wc=18;
-			if (c.tm[q]<=0){
+			if (c.MissionTimers[q]<=0){
 				while(Random.Range(0,100)<50) wc=wc+1;
 				if (c.cp==8) {
 					wc=3;
@@ -32,48 +32,48 @@ public class catfin : MonoBehaviour {
 					iTween.MoveTo(GameObject.Find("arr2"), iTween.Hash("y", -1500f, "time",0.1f,"islocal",true));
 				}
 				// A single cat is capped at 16 and a pair at 24, after the random bonus.
-				if (c.cb[q]<100 && wc>16) wc=16;
+				if (c.CrossbreedPairs[q]<100 && wc>16) wc=16;
 				if (wc>=(15+9)) wc=15+9;
 				Text t=GameObject.Find("contxt").GetComponent<UnityEngine.UI.Text> ();
 				
-				c.tc=wc;
-				if (c.cb[q]>100){
-					t.text=c.jp?""+c.nam[c.cb[q]/100]+"と"+c.nam[c.cb[q]%100]+"は"+c.nam[wc]+"を連れてきた！":"Collected "+c.enam[wc]+" cat!";
+				c.LastFoundNumber=wc;
+				if (c.CrossbreedPairs[q]>100){
+					t.text=c.IsJapanese?""+c.JapaneseNames[c.CrossbreedPairs[q]/100]+"と"+c.JapaneseNames[c.CrossbreedPairs[q]%100]+"は"+c.JapaneseNames[wc]+"を連れてきた！":"Collected "+c.enam[wc]+" cat!";
 				}else{
-					t.text=c.jp?""+c.nam[c.cb[q]]+"は"+c.nam[wc]+"を連れてきた！":"Collected "+c.enam[wc]+" cat!";
+					t.text=c.IsJapanese?""+c.JapaneseNames[c.CrossbreedPairs[q]]+"は"+c.JapaneseNames[wc]+"を連れてきた！":"Collected "+c.enam[wc]+" cat!";
 				}
 				
 				// Both parents are placed in front of the camera; for a single cat, cb/100 is 0,
 				// so the object named "0" is moved.
-				GameObject.Find(""+(c.cb[q]%100)).transform.position= new Vector3(2f,0f,5f);
-				GameObject.Find(""+(c.cb[q]/100)).transform.position= new Vector3(-2f,0f,5f);
-				c.fl[wc]++;
-				c.meow();
+				GameObject.Find(""+(c.CrossbreedPairs[q]%100)).transform.position= new Vector3(2f,0f,5f);
+				GameObject.Find(""+(c.CrossbreedPairs[q]/100)).transform.position= new Vector3(-2f,0f,5f);
+				c.FoundCounts[wc]++;
+				c.PlayRandomMeow();
 				// The first catch of a kind spawns a new cat in the scene, named by its number so
 				// taps can parse it.
-				if (c.fl[wc]==1){
+				if (c.FoundCounts[wc]==1){
 					c.add=2;
-					c.par1.Play();
-					t.text+=c.jp?"\n\nおめニャン！\nはじめてのにゃんこだニャン！！\n\nツイートしたりLINEで送ると マタタビ[sprite \"vine\"]がもらえるよ":"\n\nNew cat!\n\nYou will get a silvervile if tweets.";
-					c.go[0]=Instantiate(c.ca[wc], new Vector3(0f, 0.1f,10f), Quaternion.Euler(0f, Random.Range(180,180), 0f)) as GameObject; 
-					c.go[0].name=""+wc;
+					c.SparkleEffect.Play();
+					t.text+=c.IsJapanese?"\n\nおめニャン！\nはじめてのにゃんこだニャン！！\n\nツイートしたりLINEで送ると マタタビ[sprite \"vine\"]がもらえるよ":"\n\nNew cat!\n\nYou will get a silvervile if tweets.";
+					c.CatInstances[0]=Instantiate(c.CatPrefabs[wc], new Vector3(0f, 0.1f,10f), Quaternion.Euler(0f, Random.Range(180,180), 0f)) as GameObject; 
+					c.CatInstances[0].name=""+wc;
 				}else{
-					t.text+=(c.jp?"\n\n"+c.nam[wc]+"を連れてきた数が"+c.fl[wc]+"になった":"Collected "+c.fl[wc]+" No."+c.enam[wc]+" cat");
+					t.text+=(c.IsJapanese?"\n\n"+c.JapaneseNames[wc]+"を連れてきた数が"+c.FoundCounts[wc]+"になった":"Collected "+c.FoundCounts[wc]+" No."+c.enam[wc]+" cat");
 				}
 				
 				
 					// The house is cleared before saving so the same result can't be collected
 					// twice.
-					c.cb[q]=0;
+					c.CrossbreedPairs[q]=0;
 					iTween.MoveTo(GameObject.Find("conf"), iTween.Hash("y", 200f, "time", 0.2f,"islocal",true ,"delay",1f));
 				
-				c.save();
+				c.SaveProgress();
 			}else{
-				c.tt=q;
+				c.TotalCount=q;
 				// The cost is one catnip per started hour, so 3601 remaining ticks cost 2.
-				c.fin=(c.tm[q]/3600)+1;
+				c.FinishedCount=(c.MissionTimers[q]/3600)+1;
 				Text t=GameObject.Find("Butfin/Text").GetComponent<UnityEngine.UI.Text> ();
-				t.text=c.jp?""+c.fin:""+c.fin;
+				t.text=c.IsJapanese?""+c.FinishedCount:""+c.FinishedCount;
 				iTween.MoveTo(GameObject.Find("finish"), iTween.Hash("y", 200f, "time", 0.2f,"islocal",true));
 			}
 		}
@@ -83,21 +83,21 @@ public class catfin : MonoBehaviour {
 
 	public void finish(){
 		
-		cat c=GameObject.Find("Main Camera").GetComponent<cat>();
-		int q=c.tt;
+		CatCollection c=GameObject.Find("Main Camera").GetComponent<CatCollection>();
+		int q=c.TotalCount;
 		print("z:"+q);
-		print("vi:"+c.vi+" fin:"+c.fin);
-		if (c.vi<c.fin){
+		print("vi:"+c.VineCount+" fin:"+c.FinishedCount);
+		if (c.VineCount<c.FinishedCount){
 			Text t=GameObject.Find("contxt").GetComponent<UnityEngine.UI.Text> ();
-			t.text=c.jp?"マタタビが足りません!\n\n動画広告等で増やしてください":"Not enough Silvervine.\nYou need to earn silvervine by watching ad.";
+			t.text=c.IsJapanese?"マタタビが足りません!\n\n動画広告等で増やしてください":"Not enough Silvervine.\nYou need to earn silvervine by watching ad.";
 			iTween.MoveTo(GameObject.Find("conf"), iTween.Hash("y", 200f, "time", 0.2f,"islocal",true ,"delay",1f));
 			return;
 		}
 		iTween.MoveTo(GameObject.Find("finish"), iTween.Hash("y", 1500f, "time", 0f,"islocal",true));
-		c.vi=c.vi-c.fin;
+		c.VineCount=c.VineCount-c.FinishedCount;
 		// The timer is set to 1 rather than 0, so the house still has to count down once before it
 		// can be collected.
-		c.tm[q]=1;
-		c.save();
+		c.MissionTimers[q]=1;
+		c.SaveProgress();
 	}
 }

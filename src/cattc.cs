@@ -25,7 +25,7 @@ public class cattc : MonoBehaviour {
 		if (go==null) return;
 		go.transform.position=new Vector3(go.transform.position.x,0.2f,-0.29f);
 		go.transform.LookAt( new Vector3(0f,0.2f,0f));
-		cat c=GameObject.Find("Main Camera").GetComponent<cat>();
+		CatCollection c=GameObject.Find("Main Camera").GetComponent<CatCollection>();
 	}
 	
 	
@@ -43,11 +43,11 @@ public class cattc : MonoBehaviour {
 			Text t=GameObject.Find("contxt").GetComponentInChildren<UnityEngine.UI.Text> ();
 			// Cat objects are named by their number, which is used to index nam, enam and fl.
 			int r=int.Parse(go.name);
-			cat c=GameObject.Find("Main Camera").GetComponent<cat>();
-			t.text=c.jp?"No."+r+"\n\n "+c.nam[r]+" \n\n仲間にした数  "+c.fl[r]:"No."+r+"\n\n "+c.enam[r];
+			CatCollection c=GameObject.Find("Main Camera").GetComponent<CatCollection>();
+			t.text=c.IsJapanese?"No."+r+"\n\n "+c.JapaneseNames[r]+" \n\n仲間にした数  "+c.FoundCounts[r]:"No."+r+"\n\n "+c.enam[r];
 			tm=50;
-			c.tc=r;
-			c.meow();
+			c.LastFoundNumber=r;
+			c.PlayRandomMeow();
 		}
 	}
 }
