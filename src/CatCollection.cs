@@ -108,6 +108,7 @@ public class CatCollection : MonoBehaviour
         // are owned.
         CollectedCount = CollectedCount * 100 / 24;
         if (CollectedCount == 8) {
+            cp = 8;
             iTween.MoveTo (GameObject.Find ("tut1"), iTween.Hash ("x", -130f, "y", -166f, "time", 0.2f, "islocal", true));
 
             iTween.MoveTo (GameObject.Find ("arr"), iTween.Hash ("x", -280f, "y", -300f, "time", 0f, "islocal", true));
