@@ -249,7 +249,7 @@ public class CatCollection : MonoBehaviour
                 if (hit.transform.gameObject.tag == "cat" && FirstSelected == 0 && SecondSelected == 0) {
                     var go = hit.transform.gameObject;
                     go.transform.position = new Vector3 (go.transform.position.x, 0.1f, go.transform.position.z);
-                    go.transform.LookAt (new Vector3 (0, 0, -8));
+                    go.transform.LookAt (new Vector3 (0, 0.1f, -8));
 
                     Text text = GameObject.Find ("contxt").GetComponentInChildren<Text> ();
                     int i = int.Parse (go.name);

@@ -25,7 +25,7 @@ public Animator anim;
 				int r= Random.Range(1, 3);
 				if (r==1){
 					transform.position=new Vector3(transform.position.x,0.3f,transform.position.z);
-					transform.LookAt(new  Vector3(Random.Range(4.0f, -4.0f),0f,Random.Range(-2.0f, 10.0f)) );
+					transform.LookAt(new  Vector3(Random.Range(4.0f, -4.0f),0.3f,Random.Range(-2.0f, 10.0f)) );
 					anim.Play("A_walk");
 				}
 				if (r==3){

@@ -39,7 +39,7 @@ public class cattc : MonoBehaviour {
 			go=hit.transform.gameObject;
 			// Height 0.1 makes catp back the tapped cat toward the camera until z reaches -3.
 			go.transform.position=new Vector3(go.transform.position.x,0.1f,go.transform.position.z);
-			go.transform.LookAt( new Vector3(0f,0.0f,-8f));
+			go.transform.LookAt( new Vector3(0f,0.1f,-8f));
 			Text t=GameObject.Find("contxt").GetComponentInChildren<UnityEngine.UI.Text> ();
 			// Cat objects are named by their number, which is used to index nam, enam and fl.
 			int r=int.Parse(go.name);
