@@ -72,10 +72,11 @@ public static class Game
         WithText ("Butfin", Make ("finish", null));
         Make ("0", null);
 
-        var entry = Scene.Prefab (new GameObject ("entry", typeof(RectTransform)));
+        var entry = new GameObject ("entry", typeof(RectTransform));
         Make ("Image", Make ("node", entry, typeof(Image)), typeof(Image));
         Make ("text", entry, typeof(Text));
         WithText ("b", entry, typeof(Button), typeof(catbut), typeof(CollectionButton));
+        Scene.Prefab (entry);
         typeof(NewBehaviourScript).GetField ("prefab", BindingFlags.Instance | BindingFlags.NonPublic).SetValue (list.GetComponent<NewBehaviourScript> (), entry.transform);
         for (var i = 1; i <= 24; i++) {
             var cat = Scene.Prefab (new GameObject ("gcat" + i, typeof(Animator), typeof(Collider), typeof(catp)));
