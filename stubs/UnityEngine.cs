@@ -107,11 +107,13 @@ namespace UnityEngine
         public static bool GetMouseButtonDown (int button) => button == 0 && mouseButtonDown;
     }
 
-    /// <summary>Kept as key=value lines in the file at path (env PLAYERPREFS, else playerprefs.prefs here).</summary>
+    /// <summary>Kept as key=value lines in the file at path (env PLAYERPREFS, else playerprefs.prefs here),
+    /// written by Save, which the frame loop calls after each frame and on quit.</summary>
     public static class PlayerPrefs
     {
         public static string path = Environment.GetEnvironmentVariable ("PLAYERPREFS") ?? "playerprefs.prefs";
         static string loaded;
+        static bool changed;
         static Dictionary<string, int> values;
 
         static Dictionary<string, int> Values ()
@@ -128,7 +130,15 @@ namespace UnityEngine
         public static void SetInt (string key, int value)
         {
             Values () [key] = value;
-            File.WriteAllLines (path, values.Select (p => p.Key + "=" + p.Value));
+            changed = true;
+        }
+
+        public static void Save ()
+        {
+            if (changed) {
+                File.WriteAllLines (loaded, values.Select (p => p.Key + "=" + p.Value));
+                changed = false;
+            }
         }
     }
 
@@ -467,6 +477,7 @@ namespace UnityEngine
                 Call (m, "Update");
             }
             Input.mouseButtonDown = false;
+            PlayerPrefs.Save ();
         }
 
         public static void Quit ()
@@ -474,6 +485,7 @@ namespace UnityEngine
             foreach (var g in objects.ToList ()) {
                 g.SendMessage ("OnApplicationQuit", null, SendMessageOptions.DontRequireReceiver);
             }
+            PlayerPrefs.Save ();
         }
 
         /// <summary>Calls a script's method by name, public or private; an exception is logged and play goes on.</summary>
