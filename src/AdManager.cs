@@ -23,18 +23,19 @@ internal class AdManager : MonoBehaviour
     void onAppLovinEventReceived (string ev)
     {
         print ("lov:" + ev);
-        // PlayerPrefs flags link this class and CatCollection: maio, set on HIDDENREWARDED, grants
-        // one vine there.
+        // PlayerPrefs flags link this class and CatCollection: maio, set on REWARDAPPROVEDINFO,
+        // grants one vine there.
         if (ev.Contains ("REWARDAPPROVEDINFO")) {
+            PlayerPrefs.SetInt ("maio", 1);
         } else if (ev.Contains ("LOADEDREWARDED")) {
             // 動画リワードの取得準備が完了した場合
 
         } else if (ev.Contains ("LOADREWARDEDFAILED")) {
             // 動画リワードの取得準備に失敗した場合
 
+            AppLovin.LoadRewardedInterstitial (null);
         } else if (ev.Contains ("HIDDENREWARDED")) {
               // 動画リワードが非表示状態になったので、再度動画リワードの取得準備を行う
-            PlayerPrefs.SetInt ("maio", 1);
             AppLovin.LoadRewardedInterstitial (null);
         }
     }

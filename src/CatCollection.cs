@@ -219,7 +219,7 @@ public class CatCollection : MonoBehaviour
             PlayerPrefs.SetInt ("inter", 1);
         }
         ball.transform.Rotate (0, Time.deltaTime, 0);
-        // Each rewarded video closed grants one vine, saved at once.
+        // Each approved rewarded video grants one vine, saved at once.
         if (PlayerPrefs.GetInt ("maio") > 0) {
             PlayerPrefs.SetInt ("maio", 0);
             VineCount++;

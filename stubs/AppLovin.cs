@@ -1,6 +1,6 @@
 // Stand-in for the AppLovin ad SDK: nothing is fetched or shown. A rewarded video plays at once
-// and is reported to the listener as the SDK reports a closed video; other calls print that they
-// were made.
+// and is reported to the listener as the SDK reports an approved reward and a closed video; other
+// calls print that they were made.
 using System;
 using UnityEngine;
 
@@ -31,6 +31,7 @@ public static class AppLovin
     {
         videoReady = false;
         Console.WriteLine ("AppLovin: rewarded video played");
+        GameObject.Find (listener).SendMessage ("onAppLovinEventReceived", "REWARDAPPROVEDINFO");
         GameObject.Find (listener).SendMessage ("onAppLovinEventReceived", "HIDDENREWARDED");
     }
 }

@@ -120,6 +120,12 @@ public class JobTests : GameTest
         Assert.Contains ("AppLovin: rewarded video played", output.ToString ());
         Assert.Equal (11, game.VineCount);
         Assert.Equal (11, PlayerPrefs.GetInt ("vine"));
+        var camera = GameObject.Find ("Main Camera");
+        camera.SendMessage ("onAppLovinEventReceived", "HIDDENREWARDED");
+        Play ("wait 0");
+        Assert.Equal (11, game.VineCount);
+        camera.SendMessage ("onAppLovinEventReceived", "LOADREWARDEDFAILED");
+        Assert.Equal (4, Lines ("AppLovin: rewarded video ready"));
     }
 
     [Fact]
