@@ -88,7 +88,7 @@ public class CatCollection : MonoBehaviour
                 // A cat is busy if its number is either half of any pair; an empty pair matches no
                 // cat since i starts at 1.
                 for (var e = 1; e <= 24; e++) {
-                    if (i == CrossbreedPairs [e] % 100 || i == CrossbreedPairs [e] / 100) {
+                    if (i == PlayerPrefs.GetInt ("cb" + e) % 100 || i == PlayerPrefs.GetInt ("cb" + e) / 100) {
                         fa = true;
                     }
                 }

@@ -178,6 +178,8 @@ public class JobTests : GameTest
         Assert.Equal (11, game.VineCount);
         Assert.Equal (100f, GameObject.Find ("3").transform.position.z);
         Assert.InRange (GameObject.Find ("2").transform.position.z, -2f, 10f);
+        Start (("cb1", 0), ("cb3", 102));
+        Assert.Equal (100f, GameObject.Find ("1").transform.position.z);
     }
 
     [Fact]
