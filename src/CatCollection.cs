@@ -442,6 +442,7 @@ public class CatCollection : MonoBehaviour
             PlayerPrefs.SetInt ("tm" + i, MissionTimers [i]);
         }
         // resume subtracts this from the current time to get the time away.
+        UnixTimeSeconds = (Int32)DateTime.UtcNow.Subtract (new DateTime (1970, 1, 1)).TotalSeconds;
         PlayerPrefs.SetInt ("uts", UnixTimeSeconds);
         PlayerPrefs.SetInt ("vine", VineCount);
         print ("save");
