@@ -39,31 +39,31 @@ public Animator anim;
 				}
 			}
 		}
-		// Height is used as a state tag: 0.1 backs away, 0.2 runs, 0.3 walks, and 0.4 runs fast
+		// Height is used as a state tag: 0.1 runs to the camera, 0.2 runs, 0.3 walks, and 0.4 runs fast
 		// toward the breeding house.
 		Vector3 v1=transform.position;
 		if (Mathf.Abs(v1.y-0.1f)<0.01f){
 			Vector3 v1r=transform.position;
 			
 			if (v1r.z>-3){
-				transform.Translate(transform.forward*-0.10f);
+				transform.Translate(Vector3.forward*0.10f);
 				anim.Play("A_run");
 			}
 		}
 		Vector3 v2=transform.position;
 		if (Mathf.Abs(v2.y-(0.2f))<0.02f){
-			transform.Translate(transform.forward*0.10f);
+			transform.Translate(Vector3.forward*0.10f);
 			anim.Play("A_run");
 		}
 		Vector3 v3=transform.position;
 		if (Mathf.Abs(v3.y-(0.3f))<0.01f){
-			transform.Translate(transform.forward*-0.03f);
+			transform.Translate(Vector3.forward*0.03f);
 			anim.Play("A_walk");
 		}
 		
 		Vector3 v4=transform.position;
 		if (Mathf.Abs(v4.y-(0.4f))<0.01f){
-			transform.Translate(transform.forward*0.50f);
+			transform.Translate(Vector3.forward*0.50f);
 			anim.Play("A_run");
 			return;
 		}

@@ -37,7 +37,7 @@ public class cattc : MonoBehaviour {
 		if( Physics.Raycast( ray, out hit, 100 ) && hit.transform.gameObject.tag=="cat") {
 			
 			go=hit.transform.gameObject;
-			// Height 0.1 makes catp back the tapped cat toward the camera until z reaches -3.
+			// Height 0.1 makes catp run the tapped cat toward the camera until z reaches -3.
 			go.transform.position=new Vector3(go.transform.position.x,0.1f,go.transform.position.z);
 			go.transform.LookAt( new Vector3(0f,0.1f,-8f));
 			Text t=GameObject.Find("contxt").GetComponentInChildren<UnityEngine.UI.Text> ();

@@ -28,6 +28,8 @@ namespace UnityEngine
             this.z = z;
         }
 
+        public static Vector3 forward => new Vector3 (0, 0, 1);
+
         public static Vector3 operator + (Vector3 a, Vector3 b) => new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z);
 
         public static Vector3 operator - (Vector3 a, Vector3 b) => new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z);

@@ -193,6 +193,10 @@ public class JobTests : GameTest
             walked = System.Math.Abs (cat.position.y - 0.3f) < 0.01f;
         }
         Assert.True (walked);
+        cat.position = new Vector3 (0, 0.3f, 0);
+        cat.LookAt (new Vector3 (4, 0.3f, 4));
+        Play ("wait 0");
+        Assert.True (cat.position.x > 0 && System.Math.Abs (cat.position.x - cat.position.z) < 0.001f);
         cat.position = new Vector3 (5, 0.3f, 4);
         Play ("wait 0");
         Assert.Equal (0f, cat.position.y);
