@@ -40,8 +40,9 @@
 						t.text=c.IsJapanese?""+c.JapaneseNames[c.CrossbreedPairs[q]]+"は"+c.JapaneseNames[wc]+"を連れてきた！":"Collected "+c.enam[wc]+" cat!";
 					}
 					
-					// Only cb%100 is moved, so for a pair only the second cat is placed.
+					// Both cats of a pair are placed back; a single cat is cb%100.
 					GameObject.Find(""+(c.CrossbreedPairs[q]%100)).transform.position= new Vector3(0f,0f,0f);
+					if (c.CrossbreedPairs[q]>100) GameObject.Find(""+(c.CrossbreedPairs[q]/100)).transform.position= new Vector3(0f,0f,0f);
 					c.FoundCounts[wc]++;
 					c.PlayRandomMeow();
 					if (c.FoundCounts[wc]==1){
