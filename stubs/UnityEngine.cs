@@ -318,7 +318,7 @@ namespace UnityEngine
             set => localPosition = parent == null ? value : value - parent.position;
         }
 
-        public Vector3 forward => rotation * new Vector3 (0, 0, 1);
+        public Vector3 forward => rotation * Vector3.forward;
 
         public void SetParent (Transform p, bool worldPositionStays = true)
         {
