@@ -129,7 +129,6 @@ public class CatCollection : MonoBehaviour
     void OnApplicationPause (bool pause)
     {
         if (pause) {
-            DateTime dt = DateTime.Now;
             UnixTimeSeconds = (Int32)DateTime.UtcNow.Subtract (new DateTime (1970, 1, 1)).TotalSeconds;
             PlayerPrefs.SetInt ("pause", UnixTimeSeconds);
             //アプリバックグラウンド
@@ -143,7 +142,6 @@ public class CatCollection : MonoBehaviour
 
     void resume ()
     {
-        DateTime dt = DateTime.Now;
         // Seconds elapsed since the time SaveProgress stored as uts.
         UnixTimeSeconds = (Int32)DateTime.UtcNow.Subtract (new DateTime (1970, 1, 1)).TotalSeconds - PlayerPrefs.GetInt ("uts");
 
@@ -227,7 +225,7 @@ public class CatCollection : MonoBehaviour
         }
         // Runs about once per second; this step stops timers at 0, though resume can push them
         // below.
-        if (Time.time >= LastTickTime + (1)) {
+        if (Time.time >= LastTickTime + 1) {
             LastTickTime = Time.time;
             for (var i = 1; i <= 5; i++) {
                 if (MissionTimers [i] > 0) {
@@ -235,7 +233,6 @@ public class CatCollection : MonoBehaviour
                 }
             }
             tim ();
-            DateTime dt = DateTime.Now;
             UnixTimeSeconds = (Int32)DateTime.UtcNow.Subtract (new DateTime (1970, 1, 1)).TotalSeconds;
             PlayerPrefs.SetInt ("pause", UnixTimeSeconds);
         }
@@ -253,10 +250,9 @@ public class CatCollection : MonoBehaviour
 
                     Text text = GameObject.Find ("contxt").GetComponentInChildren<Text> ();
                     int i = int.Parse (go.name);
-                    var cat = GameObject.Find ("Main Camera").GetComponent<CatCollection> ();
-                    text.text = IsJapanese ? "No." + i + "\n\n " + cat.JapaneseNames [i] + " \n\n仲間にした数  " + cat.FoundCounts [i] : "No." + i + "\n\n " + cat.enam [i];
-                    cat.LastFoundNumber = i;
-                    cat.PlayRandomMeow ();
+                    text.text = IsJapanese ? "No." + i + "\n\n " + JapaneseNames [i] + " \n\n仲間にした数  " + FoundCounts [i] : "No." + i + "\n\n " + enam [i];
+                    LastFoundNumber = i;
+                    PlayRandomMeow ();
                     // Shows the conf panel after a 0.5 s delay; butcan2 moves it back out by 1500.
                     iTween.MoveTo (GameObject.Find ("conf"), iTween.Hash ("y", 200, "time", 0.2f, "islocal", true, "delay", 0.5f));
                 }
@@ -356,9 +352,9 @@ public class CatCollection : MonoBehaviour
             }
             // Select stays at x 200 only for owned, idle cats; others go to x 1500.
             if (fa) {
-                iTween.MoveTo (GameObject.Find ("b" + i), iTween.Hash ("x", 200f, "y", 0f, "time", (float)0, "islocal", true));
+                iTween.MoveTo (GameObject.Find ("b" + i), iTween.Hash ("x", 200f, "y", 0f, "time", 0f, "islocal", true));
             } else {
-                iTween.MoveTo (GameObject.Find ("b" + i), iTween.Hash ("x", 1500f, "time", (float)0, "islocal", true));
+                iTween.MoveTo (GameObject.Find ("b" + i), iTween.Hash ("x", 1500f, "time", 0f, "islocal", true));
 
             }
         }

@@ -43,34 +43,32 @@ public Animator anim;
 		// toward the breeding house.
 		Vector3 v1=transform.position;
 		if (Mathf.Abs(v1.y-0.1f)<0.01f){
-			Vector3 v1r=transform.position;
-			
-			if (v1r.z>-3){
+			if (v1.z>-3){
 				transform.Translate(Vector3.forward*0.10f);
 				anim.Play("A_run");
 			}
 		}
 		Vector3 v2=transform.position;
-		if (Mathf.Abs(v2.y-(0.2f))<0.02f){
+		if (Mathf.Abs(v2.y-0.2f)<0.02f){
 			transform.Translate(Vector3.forward*0.10f);
 			anim.Play("A_run");
 		}
 		Vector3 v3=transform.position;
-		if (Mathf.Abs(v3.y-(0.3f))<0.01f){
+		if (Mathf.Abs(v3.y-0.3f)<0.01f){
 			transform.Translate(Vector3.forward*0.03f);
 			anim.Play("A_walk");
 		}
 		
 		Vector3 v4=transform.position;
-		if (Mathf.Abs(v4.y-(0.4f))<0.01f){
+		if (Mathf.Abs(v4.y-0.4f)<0.01f){
 			transform.Translate(Vector3.forward*0.50f);
 			anim.Play("A_run");
 			return;
 		}
-		Vector3 v5r=transform.position;
+		Vector3 v5=transform.position;
 		// A cat that leaves the x range drops back to height 0, which stops the movement, and
 		// turns toward a random point.
-		if (Mathf.Abs(v5r.x)>4.0f || Mathf.Abs(v5r.x-2.0f)>6.0f){
+		if (Mathf.Abs(v5.x)>4.0f || Mathf.Abs(v5.x-2.0f)>6.0f){
 			transform.position=new Vector3(transform.position.x,0,transform.position.z);
 				transform.LookAt(new  Vector3(Random.Range(4.0f, -4.0f),0f,Random.Range(-2.0f, 10.0f)) );
 		}

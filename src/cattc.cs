@@ -25,7 +25,6 @@ public class cattc : MonoBehaviour {
 		if (go==null) return;
 		go.transform.position=new Vector3(go.transform.position.x,0.2f,-0.29f);
 		go.transform.LookAt( new Vector3(0f,0.2f,0f));
-		CatCollection c=GameObject.Find("Main Camera").GetComponent<CatCollection>();
 	}
 	
 	

@@ -29,8 +29,8 @@
 						wc=2;
 						c.cp=8;
 					}
-					if (c.CrossbreedPairs[q]<100 && wc>10+6) wc=10+6;
-					if (wc>=(15+9)) wc=15+9;
+					if (c.CrossbreedPairs[q]<100 && wc>16) wc=16;
+					if (wc>=24) wc=24;
 					Text t=GameObject.Find("contxt").GetComponentInChildren<UnityEngine.UI.Text> ();
 					
 					c.LastFoundNumber=wc;
@@ -49,7 +49,7 @@
 						c.add=2;
 						c.SparkleEffect.Play();
 						t.text+=c.IsJapanese?"\n\nおめニャン！\nはじめてのにゃんこだニャン！！\n\nツイートしたりLINEで送ると マタタビ[sprite \"vine\"]がもらえるよ":"\n\nNew cat!\n\nYou will get a silvervile if tweets.";
-						c.CatInstances[0]=Instantiate(c.CatPrefabs[wc], new Vector3(0f, 0.1f,10f), Quaternion.Euler(0f, Random.Range(180,180), 0f)) as GameObject; 
+						c.CatInstances[0]=Instantiate(c.CatPrefabs[wc], new Vector3(0f, 0.1f,10f), Quaternion.Euler(0f, Random.Range(180,180), 0f));
 						c.CatInstances[0].name=""+wc;
 					}else{
 						t.text+=(c.IsJapanese?"\n\n"+c.JapaneseNames[wc]+"を連れてきた数が"+c.FoundCounts[wc]+"になった":"Collected "+c.FoundCounts[wc]+" No."+c.enam[wc]+" cat");
