@@ -12,7 +12,7 @@ public class CatCollection : MonoBehaviour
 		"チャトラシロ", "キジシロ", "サバシロ", "ミケ", "シロクロトビ", "グレートビ", "チャシロトビ", "トビキジ", "サバシロトビ", "トビミケ", 
 		"クリーム", "ウスチャトラ", "グレートラ", "パステルミケ", "グレーサビ"
     };
-    public string[] enam = new string[25] {
+    public string[] EnglishNames = new string[25] {
         "", "No.1", "No.2", "No.3", "No.4", "No.5", "No.6", "No.7", "No.8", "No.9",
         "No.10", "No.11", "No.12", "No.13", "No.14", "No.15", "No.16", "No.17", "No.18", "No.19",
         "No.20", "No.21", "No.22", "No.23", "No.24"
@@ -35,8 +35,8 @@ public class CatCollection : MonoBehaviour
     public int CollectedCount;
     public int UnixTimeSeconds;
     public int VineCount;
-    public int cp;
-    public int FirstSelected, SecondSelected, add, FinishedCount, TotalCount, LastFoundNumber;
+    public int TutorialStep;
+    public int FirstSelected, SecondSelected, PendingShareRewards, FinishCost, FinishHouse, LastFoundNumber;
     public bool IsJapanese;
     public AudioSource SoundTap, MeowSound1, MeowSound2, MeowSound3, SoundCollection;
     public ParticleSystem SparkleEffect;
@@ -108,7 +108,7 @@ public class CatCollection : MonoBehaviour
         // are owned.
         CollectedCount = CollectedCount * 100 / 24;
         if (CollectedCount == 8) {
-            cp = 8;
+            TutorialStep = 8;
             iTween.MoveTo (GameObject.Find ("tut1"), iTween.Hash ("x", -130f, "y", -166f, "time", 0.2f, "islocal", true));
 
             iTween.MoveTo (GameObject.Find ("arr"), iTween.Hash ("x", -280f, "y", -300f, "time", 0f, "islocal", true));
@@ -250,7 +250,7 @@ public class CatCollection : MonoBehaviour
 
                     Text text = GameObject.Find ("contxt").GetComponentInChildren<Text> ();
                     int i = int.Parse (go.name);
-                    text.text = IsJapanese ? "No." + i + "\n\n " + JapaneseNames [i] + " \n\n仲間にした数  " + FoundCounts [i] : "No." + i + "\n\n " + enam [i];
+                    text.text = IsJapanese ? "No." + i + "\n\n " + JapaneseNames [i] + " \n\n仲間にした数  " + FoundCounts [i] : "No." + i + "\n\n " + EnglishNames [i];
                     LastFoundNumber = i;
                     PlayRandomMeow ();
                     // Shows the conf panel after a 0.5 s delay; butcan2 moves it back out by 1500.
@@ -329,7 +329,7 @@ public class CatCollection : MonoBehaviour
             bool fa = true;
             if (FoundCounts [i + 1] > 0) {
                 img.sprite = Resources.Load<Sprite> ("c" + (i + 1));
-                text.text = IsJapanese ? "No." + (i + 1) + "\n\n" + JapaneseNames [i + 1] : "No." + (i + 1) + "\n\n" + enam [i + 1];
+                text.text = IsJapanese ? "No." + (i + 1) + "\n\n" + JapaneseNames [i + 1] : "No." + (i + 1) + "\n\n" + EnglishNames [i + 1];
             } else {
                 img.sprite = Resources.Load<Sprite> ("c0");
                 text.text = IsJapanese ? "まだ仲間にできてないニャン" : "Not collected yet.";
@@ -446,9 +446,9 @@ public class CatCollection : MonoBehaviour
 
     public void tweet ()
     {
-        // add counts pending share rewards; each share spends one for a vine and saves right away.
-        if (add > 0) {
-            add--;
+        // Each share spends one pending share reward for a vine and saves right away.
+        if (PendingShareRewards > 0) {
+            PendingShareRewards--;
             VineCount++;
             SaveProgress ();
         }
@@ -457,8 +457,8 @@ public class CatCollection : MonoBehaviour
 
     public void ShareOnLine ()
     {
-        if (add > 0) {
-            add--;
+        if (PendingShareRewards > 0) {
+            PendingShareRewards--;
             VineCount++;
             SaveProgress ();
         }

@@ -55,7 +55,7 @@ public class catbut : MonoBehaviour {
 			c.CrossbreedPairs[z]=c.FirstSelected*100+q;
 			c.SecondSelected=0;
 			// At tutorial step 8 the pair finishes after one tick.
-			if (c.cp==8) {
+			if (c.TutorialStep==8) {
 				c.MissionTimers[z]=1;
 			}else{
 				c.MissionTimers[z]=3600*(c.FirstSelected+q);
@@ -81,7 +81,7 @@ public class catbut : MonoBehaviour {
 		cc=GameObject.Find(""+c.FirstSelected);
 		cc.transform.position=new Vector3(cc.transform.position.x,0.4f,cc.transform.position.z);
 		cc.transform.LookAt(new Vector3(0f,0.4f,30f));
-		if (c.cp==8){
+		if (c.TutorialStep==8){
 			iTween.MoveTo(GameObject.Find("tut1"), iTween.Hash("y", -1500f, "time", 0.1f,"islocal",true));
 			iTween.MoveTo(GameObject.Find("tut2"), iTween.Hash("y", 0f, "time", 0.1f,"islocal",true));
 			iTween.MoveTo(GameObject.Find("arr2"), iTween.Hash("x", -300f,"y", 200f, "time", 0f,"islocal",true));

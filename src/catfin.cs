@@ -25,9 +25,9 @@ public class catfin : MonoBehaviour {
 			if (wc>18) wc=18;
 			if (c.MissionTimers[q]<=0){
 				while(Random.Range(0,100)<50) wc=wc+1;
-				if (c.cp==8) {
+				if (c.TutorialStep==8) {
 					wc=3;
-					c.cp=12;
+					c.TutorialStep=12;
 					iTween.MoveTo(GameObject.Find("tut2"), iTween.Hash("y", -1500f, "time",0.2f,"islocal",true));
 					iTween.MoveTo(GameObject.Find("arr2"), iTween.Hash("y", -1500f, "time",0.1f,"islocal",true));
 				}
@@ -38,13 +38,13 @@ public class catfin : MonoBehaviour {
 				
 				c.LastFoundNumber=wc;
 				if (c.CrossbreedPairs[q]>100){
-					t.text=c.IsJapanese?""+c.JapaneseNames[c.CrossbreedPairs[q]/100]+"と"+c.JapaneseNames[c.CrossbreedPairs[q]%100]+"は"+c.JapaneseNames[wc]+"を連れてきた！":"Collected "+c.enam[wc]+" cat!";
+					t.text=c.IsJapanese?""+c.JapaneseNames[c.CrossbreedPairs[q]/100]+"と"+c.JapaneseNames[c.CrossbreedPairs[q]%100]+"は"+c.JapaneseNames[wc]+"を連れてきた！":"Collected "+c.EnglishNames[wc]+" cat!";
 				}else{
-					t.text=c.IsJapanese?""+c.JapaneseNames[c.CrossbreedPairs[q]]+"は"+c.JapaneseNames[wc]+"を連れてきた！":"Collected "+c.enam[wc]+" cat!";
+					t.text=c.IsJapanese?""+c.JapaneseNames[c.CrossbreedPairs[q]]+"は"+c.JapaneseNames[wc]+"を連れてきた！":"Collected "+c.EnglishNames[wc]+" cat!";
 				}
 				
-				// Both parents are placed in front of the camera; for a single cat, cb/100 is 0,
-				// so the object named "0" is moved.
+				// Both parents are placed in front of the camera; for a single cat, the pair value / 100
+				// is 0, so the object named "0" is moved.
 				GameObject.Find(""+(c.CrossbreedPairs[q]%100)).transform.position= new Vector3(2f,0f,5f);
 				GameObject.Find(""+(c.CrossbreedPairs[q]/100)).transform.position= new Vector3(-2f,0f,5f);
 				c.FoundCounts[wc]++;
@@ -52,13 +52,13 @@ public class catfin : MonoBehaviour {
 				// The first catch of a kind spawns a new cat in the scene, named by its number so
 				// taps can parse it.
 				if (c.FoundCounts[wc]==1){
-					c.add=2;
+					c.PendingShareRewards=2;
 					c.SparkleEffect.Play();
 					t.text+=c.IsJapanese?"\n\nおめニャン！\nはじめてのにゃんこだニャン！！\n\nツイートしたりLINEで送ると マタタビ[sprite \"vine\"]がもらえるよ":"\n\nNew cat!\n\nYou will get a silvervile if tweets.";
 					c.CatInstances[0]=Instantiate(c.CatPrefabs[wc], new Vector3(0f, 0.1f,10f), Quaternion.Euler(0f, Random.Range(180,180), 0f));
 					c.CatInstances[0].name=""+wc;
 				}else{
-					t.text+=(c.IsJapanese?"\n\n"+c.JapaneseNames[wc]+"を連れてきた数が"+c.FoundCounts[wc]+"になった":"Collected "+c.FoundCounts[wc]+" No."+c.enam[wc]+" cat");
+					t.text+=(c.IsJapanese?"\n\n"+c.JapaneseNames[wc]+"を連れてきた数が"+c.FoundCounts[wc]+"になった":"Collected "+c.FoundCounts[wc]+" No."+c.EnglishNames[wc]+" cat");
 				}
 				
 				
@@ -69,11 +69,11 @@ public class catfin : MonoBehaviour {
 				
 				c.SaveProgress();
 			}else{
-				c.TotalCount=q;
-				// The cost is one catnip per started hour, so 3601 remaining ticks cost 2.
-				c.FinishedCount=(c.MissionTimers[q]/3600)+1;
+				c.FinishHouse=q;
+				// The cost is one vine per started hour, so 3601 remaining ticks cost 2.
+				c.FinishCost=(c.MissionTimers[q]/3600)+1;
 				Text t=GameObject.Find("Butfin/Text").GetComponent<UnityEngine.UI.Text> ();
-				t.text=c.IsJapanese?""+c.FinishedCount:""+c.FinishedCount;
+				t.text=c.IsJapanese?""+c.FinishCost:""+c.FinishCost;
 				iTween.MoveTo(GameObject.Find("finish"), iTween.Hash("y", 200f, "time", 0.2f,"islocal",true));
 			}
 		}
@@ -84,17 +84,17 @@ public class catfin : MonoBehaviour {
 	public void finish(){
 		
 		CatCollection c=GameObject.Find("Main Camera").GetComponent<CatCollection>();
-		int q=c.TotalCount;
+		int q=c.FinishHouse;
 		print("z:"+q);
-		print("vi:"+c.VineCount+" fin:"+c.FinishedCount);
-		if (c.VineCount<c.FinishedCount){
+		print("vi:"+c.VineCount+" fin:"+c.FinishCost);
+		if (c.VineCount<c.FinishCost){
 			Text t=GameObject.Find("contxt").GetComponent<UnityEngine.UI.Text> ();
 			t.text=c.IsJapanese?"マタタビが足りません!\n\n動画広告等で増やしてください":"Not enough Silvervine.\nYou need to earn silvervine by watching ad.";
 			iTween.MoveTo(GameObject.Find("conf"), iTween.Hash("y", 200f, "time", 0.2f,"islocal",true ,"delay",1f));
 			return;
 		}
 		iTween.MoveTo(GameObject.Find("finish"), iTween.Hash("y", 1500f, "time", 0f,"islocal",true));
-		c.VineCount=c.VineCount-c.FinishedCount;
+		c.VineCount=c.VineCount-c.FinishCost;
 		// The timer is set to 1 rather than 0, so the house still has to count down once before it
 		// can be collected.
 		c.MissionTimers[q]=1;

@@ -40,10 +40,10 @@ public class cattc : MonoBehaviour {
 			go.transform.position=new Vector3(go.transform.position.x,0.1f,go.transform.position.z);
 			go.transform.LookAt( new Vector3(0f,0.1f,-8f));
 			Text t=GameObject.Find("contxt").GetComponentInChildren<UnityEngine.UI.Text> ();
-			// Cat objects are named by their number, which is used to index nam, enam and fl.
+			// Cat objects are named by their number, which is used to index JapaneseNames, EnglishNames and FoundCounts.
 			int r=int.Parse(go.name);
 			CatCollection c=GameObject.Find("Main Camera").GetComponent<CatCollection>();
-			t.text=c.IsJapanese?"No."+r+"\n\n "+c.JapaneseNames[r]+" \n\n仲間にした数  "+c.FoundCounts[r]:"No."+r+"\n\n "+c.enam[r];
+			t.text=c.IsJapanese?"No."+r+"\n\n "+c.JapaneseNames[r]+" \n\n仲間にした数  "+c.FoundCounts[r]:"No."+r+"\n\n "+c.EnglishNames[r];
 			tm=50;
 			c.LastFoundNumber=r;
 			c.PlayRandomMeow();

@@ -25,9 +25,9 @@
 				if (c.MissionTimers[q]<=0){
 					while(Random.Range(0,100)<50) wc=wc+1;
 					// Tutorial step 4 always gives cat 2 and moves on to step 8.
-					if (c.cp==4) {
+					if (c.TutorialStep==4) {
 						wc=2;
-						c.cp=8;
+						c.TutorialStep=8;
 					}
 					if (c.CrossbreedPairs[q]<100 && wc>16) wc=16;
 					if (wc>=24) wc=24;
@@ -35,24 +35,24 @@
 					
 					c.LastFoundNumber=wc;
 					if (c.CrossbreedPairs[q]>100){
-						t.text=c.IsJapanese?""+c.JapaneseNames[c.CrossbreedPairs[q]/100]+"と"+c.JapaneseNames[c.CrossbreedPairs[q]%100]+"は"+c.JapaneseNames[wc]+"を連れてきた！":"Collected "+c.enam[wc]+" cat!";
+						t.text=c.IsJapanese?""+c.JapaneseNames[c.CrossbreedPairs[q]/100]+"と"+c.JapaneseNames[c.CrossbreedPairs[q]%100]+"は"+c.JapaneseNames[wc]+"を連れてきた！":"Collected "+c.EnglishNames[wc]+" cat!";
 					}else{
-						t.text=c.IsJapanese?""+c.JapaneseNames[c.CrossbreedPairs[q]]+"は"+c.JapaneseNames[wc]+"を連れてきた！":"Collected "+c.enam[wc]+" cat!";
+						t.text=c.IsJapanese?""+c.JapaneseNames[c.CrossbreedPairs[q]]+"は"+c.JapaneseNames[wc]+"を連れてきた！":"Collected "+c.EnglishNames[wc]+" cat!";
 					}
 					
-					// Both cats of a pair are placed back; a single cat is cb%100.
+					// Both cats of a pair are placed back; a single cat is the pair value % 100.
 					GameObject.Find(""+(c.CrossbreedPairs[q]%100)).transform.position= new Vector3(0f,0f,0f);
 					if (c.CrossbreedPairs[q]>100) GameObject.Find(""+(c.CrossbreedPairs[q]/100)).transform.position= new Vector3(0f,0f,0f);
 					c.FoundCounts[wc]++;
 					c.PlayRandomMeow();
 					if (c.FoundCounts[wc]==1){
-						c.add=2;
+						c.PendingShareRewards=2;
 						c.SparkleEffect.Play();
 						t.text+=c.IsJapanese?"\n\nおめニャン！\nはじめてのにゃんこだニャン！！\n\nツイートしたりLINEで送ると マタタビ[sprite \"vine\"]がもらえるよ":"\n\nNew cat!\n\nYou will get a silvervile if tweets.";
 						c.CatInstances[0]=Instantiate(c.CatPrefabs[wc], new Vector3(0f, 0.1f,10f), Quaternion.Euler(0f, Random.Range(180,180), 0f));
 						c.CatInstances[0].name=""+wc;
 					}else{
-						t.text+=(c.IsJapanese?"\n\n"+c.JapaneseNames[wc]+"を連れてきた数が"+c.FoundCounts[wc]+"になった":"Collected "+c.FoundCounts[wc]+" No."+c.enam[wc]+" cat");
+						t.text+=(c.IsJapanese?"\n\n"+c.JapaneseNames[wc]+"を連れてきた数が"+c.FoundCounts[wc]+"になった":"Collected "+c.FoundCounts[wc]+" No."+c.EnglishNames[wc]+" cat");
 					}
 					
 					
@@ -62,22 +62,22 @@
 					c.SaveProgress();
 				}else{
 					print("finish:");
-					c.TotalCount=q;
+					c.FinishHouse=q;
 					// This only sets the cost and target house; no finish panel is shown from
 					// here.
-					c.FinishedCount=(c.MissionTimers[q]/3600)+1;
+					c.FinishCost=(c.MissionTimers[q]/3600)+1;
 				}
 			}
 		}
 		public void finish(){
 			
 			CatCollection c=GameObject.Find("Main Camera").GetComponent<CatCollection>();
-			int q=c.TotalCount;
+			int q=c.FinishHouse;
 			print("z:"+q);
-			print("vi:"+c.VineCount+" fin:"+c.FinishedCount);
-			// Without enough catnip nothing happens and no message is shown.
-			if (c.VineCount>=c.FinishedCount){
-				c.VineCount=c.VineCount-c.FinishedCount;
+			print("vi:"+c.VineCount+" fin:"+c.FinishCost);
+			// Without enough vines nothing happens and no message is shown.
+			if (c.VineCount>=c.FinishCost){
+				c.VineCount=c.VineCount-c.FinishCost;
 				c.MissionTimers[q]=1;
 				c.SaveProgress();
 			}

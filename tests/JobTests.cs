@@ -77,7 +77,7 @@ public class JobTests : GameTest
         var game = Start ();
         CollectTutorialCat ();
         Assert.Equal (1, game.FoundCounts [3]);
-        Assert.Equal (12, game.cp);
+        Assert.Equal (12, game.TutorialStep);
         Assert.NotNull (GameObject.Find ("3"));
         Assert.StartsWith ("Collected No.3 cat!\n\nNew cat!", TextOf ("contxt"));
         Assert.Contains ("particles", output.ToString ());
