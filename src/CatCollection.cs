@@ -84,15 +84,15 @@ public class CatCollection : MonoBehaviour
             CatPrefabs [i] = Resources.Load ("gcat" + i) as GameObject;
             if (FoundCounts [i] > 0) {
                 CollectedCount++;
-                bool fa = false;
+                bool busy = false;
                 // A cat is busy if its number is either half of any pair; an empty pair matches no
                 // cat since i starts at 1.
                 for (var e = 1; e <= 24; e++) {
                     if (i == PlayerPrefs.GetInt ("cb" + e) % 100 || i == PlayerPrefs.GetInt ("cb" + e) / 100) {
-                        fa = true;
+                        busy = true;
                     }
                 }
-                if (fa) {
+                if (busy) {
                     // Busy cats go to z 100, apart from idle ones at z -2 to 10. Integer
                     // Range(180, 180) returns 180.
                     CatInstances [0] = Instantiate (CatPrefabs [i], new Vector3 (UnityEngine.Random.Range (-4f, 4f), 0, 100), Quaternion.Euler (0, UnityEngine.Random.Range (180, 180), 0));
@@ -117,7 +117,7 @@ public class CatCollection : MonoBehaviour
         }
         anim = GetComponent<Animator> ();
         resume ();
-        tim ();
+        ShowTimers ();
     }
 
     void OnApplicationQuit ()
@@ -158,7 +158,7 @@ public class CatCollection : MonoBehaviour
         }
     }
 
-    void tim ()
+    void ShowTimers ()
     {
         Image img;
         Text text;
@@ -232,7 +232,7 @@ public class CatCollection : MonoBehaviour
                     MissionTimers [i]--;
                 }
             }
-            tim ();
+            ShowTimers ();
             UnixTimeSeconds = (Int32)DateTime.UtcNow.Subtract (new DateTime (1970, 1, 1)).TotalSeconds;
             PlayerPrefs.SetInt ("pause", UnixTimeSeconds);
         }
@@ -326,7 +326,7 @@ public class CatCollection : MonoBehaviour
             img = GameObject.Find ("node" + i + "/Image").GetComponent<Image> ();
             text = GameObject.Find ("text" + i).GetComponent<Text> ();
             text.text = "";
-            bool fa = true;
+            bool selectable = true;
             if (FoundCounts [i + 1] > 0) {
                 img.sprite = Resources.Load<Sprite> ("c" + (i + 1));
                 text.text = IsJapanese ? "No." + (i + 1) + "\n\n" + JapaneseNames [i + 1] : "No." + (i + 1) + "\n\n" + EnglishNames [i + 1];
@@ -338,7 +338,7 @@ public class CatCollection : MonoBehaviour
             text = GameObject.Find ("b" + i + "/Text").GetComponent<Text> ();
             text.text = IsJapanese ? "選ぶ" : "Select";
             if (FoundCounts [i + 1] == 0) {
-                fa = false;
+                selectable = false;
 
             }
 
@@ -347,11 +347,11 @@ public class CatCollection : MonoBehaviour
             for (var e = 1; e <= 24; e++) {
                 if (i + 1 == CrossbreedPairs [e] % 100 || i + 1 == CrossbreedPairs [e] / 100) {
                     text.text = IsJapanese ? "今はこうはい中です" : "Busy now.";
-                    fa = false;
+                    selectable = false;
                 }
             }
             // Select stays at x 200 only for owned, idle cats; others go to x 1500.
-            if (fa) {
+            if (selectable) {
                 iTween.MoveTo (GameObject.Find ("b" + i), iTween.Hash ("x", 200f, "y", 0f, "time", 0f, "islocal", true));
             } else {
                 iTween.MoveTo (GameObject.Find ("b" + i), iTween.Hash ("x", 1500f, "time", 0f, "islocal", true));
@@ -384,7 +384,7 @@ public class CatCollection : MonoBehaviour
 
         Text text = GameObject.Find ("head/Text").GetComponent<Text> ();
         text.text = IsJapanese ? "にゃんこ図鑑" : "Collections";
-        string ss = "";
+        string stars = "";
         CollectedCount = 0;
         for (var i = 0; i <= 23; i++) {
             iTween.MoveTo (GameObject.Find ("b" + i), iTween.Hash ("x", 1500f));
@@ -393,23 +393,23 @@ public class CatCollection : MonoBehaviour
             // Star rows: 0 found gives none, 1 to 4 one star1, 5 to 19 two, 20 or more three;
             // later checks overwrite earlier ones.
             if (FoundCounts [i + 1] == 0) {
-                ss = "[sprite \"star2\"][sprite \"star2\"][sprite \"star2\"]";
+                stars = "[sprite \"star2\"][sprite \"star2\"][sprite \"star2\"]";
             }
             if (FoundCounts [i + 1] >= 1) {
-                ss = "[sprite \"star1\"][sprite \"star2\"][sprite \"star2\"]";
+                stars = "[sprite \"star1\"][sprite \"star2\"][sprite \"star2\"]";
             }
             if (FoundCounts [i + 1] >= 5) {
-                ss = "[sprite \"star1\"][sprite \"star1\"][sprite \"star2\"]";
+                stars = "[sprite \"star1\"][sprite \"star1\"][sprite \"star2\"]";
             }
             if (FoundCounts [i + 1] >= 20) {
-                ss = "[sprite \"star1\"][sprite \"star1\"][sprite \"star1\"]";
+                stars = "[sprite \"star1\"][sprite \"star1\"][sprite \"star1\"]";
             }
             if (FoundCounts [i + 1] >= 1) {
                 CollectedCount++;
                 img.sprite = Resources.Load<Sprite> ("c" + (i + 1));
-                text2.text = IsJapanese ? "No." + (i + 1) + "\n" + JapaneseNames [i + 1] + "\n\n集めた数 " + FoundCounts [i + 1] + "\n" + ss : "No." + (i + 1) + "\n\n\nCollected " + FoundCounts [i + 1] + "\n" + ss;
+                text2.text = IsJapanese ? "No." + (i + 1) + "\n" + JapaneseNames [i + 1] + "\n\n集めた数 " + FoundCounts [i + 1] + "\n" + stars : "No." + (i + 1) + "\n\n\nCollected " + FoundCounts [i + 1] + "\n" + stars;
             } else {
-                text2.text = IsJapanese ? "No." + (i + 1) + "\n????\n\n集めた数 " + FoundCounts [i + 1] + "\n" + ss : "No." + (i + 1) + "\n\n\nCollected " + FoundCounts [i + 1] + "\n" + ss;
+                text2.text = IsJapanese ? "No." + (i + 1) + "\n????\n\n集めた数 " + FoundCounts [i + 1] + "\n" + stars : "No." + (i + 1) + "\n\n\nCollected " + FoundCounts [i + 1] + "\n" + stars;
                 img.sprite = Resources.Load<Sprite> ("c0");
             }
         }

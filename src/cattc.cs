@@ -2,21 +2,21 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class cattc : MonoBehaviour {
-	private int tm;
+	private int panelTicks;
 	private GameObject go;
 	// Use this for initialization
 	void Start () {
 		// The counter starts far below zero so the panel isn't shown until a tap sets it to 50.
-		tm=-999;
+		panelTicks=-999;
 	}
 	
 	// Update is called once per frame
 	
 	
 	void FixedUpdate () {
-		tm--;
+		panelTicks--;
 		// The info panel slides in 50 physics steps after the tap.
-		if (tm==0) iTween.MoveTo(GameObject.Find("conf"), iTween.Hash("y",0f, "time", 0.5f,"islocal",true));
+		if (panelTicks==0) iTween.MoveTo(GameObject.Find("conf"), iTween.Hash("y",0f, "time", 0.5f,"islocal",true));
 	}
 	void Update () {
 		
@@ -41,11 +41,11 @@ public class cattc : MonoBehaviour {
 			go.transform.LookAt( new Vector3(0f,0.1f,-8f));
 			Text t=GameObject.Find("contxt").GetComponentInChildren<UnityEngine.UI.Text> ();
 			// Cat objects are named by their number, which is used to index JapaneseNames, EnglishNames and FoundCounts.
-			int r=int.Parse(go.name);
+			int catNumber=int.Parse(go.name);
 			CatCollection c=GameObject.Find("Main Camera").GetComponent<CatCollection>();
-			t.text=c.IsJapanese?"No."+r+"\n\n "+c.JapaneseNames[r]+" \n\n仲間にした数  "+c.FoundCounts[r]:"No."+r+"\n\n "+c.EnglishNames[r];
-			tm=50;
-			c.LastFoundNumber=r;
+			t.text=c.IsJapanese?"No."+catNumber+"\n\n "+c.JapaneseNames[catNumber]+" \n\n仲間にした数  "+c.FoundCounts[catNumber]:"No."+catNumber+"\n\n "+c.EnglishNames[catNumber];
+			panelTicks=50;
+			c.LastFoundNumber=catNumber;
 			c.PlayRandomMeow();
 		}
 	}
